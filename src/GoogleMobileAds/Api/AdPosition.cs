@@ -1,0 +1,14 @@
+namespace GoogleMobileAds.Api {
+	/// <summary>
+	/// Explicit values pin each position's integer, so reordering the entries does not change them.
+	/// </summary>
+	public enum AdPosition {
+		Top = 0,
+		Bottom = 1,
+		TopLeft = 2,
+		TopRight = 3,
+		BottomLeft = 4,
+		BottomRight = 5,
+		Center = 6,
+	};
+}
