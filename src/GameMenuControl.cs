@@ -206,7 +206,10 @@ public class GameMenuControl : MonoBehaviour {
 		obj.SendMessage("SetText", score);
 	}
 	public void SetStateHeadshotBonus(bool state) {
+		txtHeadBonus.gameObject.SetActive (state);
 	}
 	public void SetHeadBonusVal(int val) {
+		SetStateHeadshotBonus (true);
+		txtHeadBonus.text = "x" + val.ToString ();
 	}
 }

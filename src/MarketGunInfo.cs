@@ -47,6 +47,17 @@ public class MarketGunInfo : MonoBehaviour
         int level = gunItem.myGunItem.GetLevel();
         // Levels are stored from zero but shown from one: stored 0 reads LEVEL 1.
         txtLevel.text = "LEVEL " + (level + 1).ToString();
+
+        // GunUpgrades has no entry past the last level, so the top level has no upgrade to offer.
+        if (level < GunItem.MAX_LEVEL)
+        {
+            objUpgradeButton.gameObject.SetActive(true);
+            CustimizeUpgradeButton();
+        }
+        else
+        {
+            objUpgradeButton.gameObject.SetActive(false);
+        }
     }
 
     private void CustimizeUpgradeButton()
@@ -60,7 +71,7 @@ public class MarketGunInfo : MonoBehaviour
         objDamageByOne.SetActive(false);
         objReloadSpeed10Percent.SetActive(false);
 
-        if (upgradeType == GunItem.GunUpgrade.RELOAD_SPEED_TXT)
+        if (upgradeType == GunItem.GunUpgrade.INCREASE_RELOAD_10_PERCENT)
         {
             // Upgrade cost is a share of the page unlock price: reload costs a quarter, damage
             // half, an extra bullet the full price. With price 1000 that is 250, 500 and 1000.

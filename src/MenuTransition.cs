@@ -18,7 +18,7 @@ public class MenuTransition : MonoBehaviour
 	/// Hides every menu, then shows the given one. A null menu leaves all hidden. Any new menu must
 	/// be added to this list.
 	/// </summary>
-	public void Activate(GameObject menu)
+	public void Activate(GameObject menu = null)
 	{
 		Menu_Main.SetActive(false);
 		Menu_Game.SetActive(false);

@@ -21,9 +21,21 @@ public class RewardMenu : MonoBehaviour
 		StartCoroutine(ISelectReward());
 	}
 	
+	/// <summary>
+	/// Gives every item a random gold type and pays one of them, chosen at random. Waits first, so
+	/// Start, which hides OK, has run.
+	/// </summary>
 	IEnumerator ISelectReward()
 	{
-		yield return null;
+		yield return new WaitForSeconds(0.5f);
+		for(int i = 0; i < RewardItems.Count; i++)
+		{
+			// NONE (0) is left out: every item shows a gold reward.
+			RewardItems[i].Type = (RewardItem.eType)Random.Range(1, 5);
+			RewardItems[i].Refresh(GoldIcon);
+		}
+		RewardItems[Random.Range(0, RewardItems.Count)].GetReward();
+		objBtnOk.SetActive(true);
 	}
 	
 	/// <summary>
