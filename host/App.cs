@@ -27,6 +27,7 @@ namespace Host {
 
         public App(int seed = 1, string prefsFile = null, TextWriter output = null) {
             tee = new Tee(output);
+            InputQueue.Pending.Clear();
             Engine.Reset();
             Engine.Out = tee;
             SA_StandIns.Reset();
@@ -41,7 +42,7 @@ namespace Host {
             Engine.LoadScene(0);
             for (int i = 0; i < 600 && !scene1Loaded; i++) Engine.Step(Frame);
             if (!scene1Loaded) tee.WriteLine("ERROR: scene 1 did not load");
-            Steps(10);
+            Steps(60);   // a second more: every Start has run, the main menu shows
             StartOutput = tee.Take();
         }
 
@@ -59,7 +60,7 @@ namespace Host {
             string cmd = parts.Length > 0 ? parts[0] : "", arg = parts.Length > 1 ? parts[1].Trim() : "";
             try {
                 switch (cmd) {
-                    case "": case "#": break;
+                    case "": break;
                     case "tap": Tap(arg); break;
                     case "press": Hold(arg, true); break;
                     case "release": Hold(arg, false); break;
@@ -82,6 +83,13 @@ namespace Host {
             }
             tee.Flush();
             return tee.Take();
+        }
+
+        // Hands the input to the scene's event system, which delivers it in the next frame's Update.
+        void Deliver(System.Action input) {
+            InputQueue.Pending.Enqueue(input);
+            Steps(1);
+            while (InputQueue.Pending.Count > 0) InputQueue.Pending.Dequeue()();   // no event system in the scene
         }
 
         void Steps(int frames) {
@@ -109,36 +117,37 @@ namespace Host {
         static int ShownPage(MarketMenu shop) =>
             Mathf.Clamp(Mathf.RoundToInt(shop.PagesScrollRect.horizontalNormalizedPosition * (shop.Pages.Count - 1)), 0, shop.Pages.Count - 1);
 
-        static bool IsButton(Transform t) { var b = t.GetComponent<Button>(); return b != null && b.enabled && Visible(t.gameObject); }
+        static bool IsButton(Transform t) { var b = t.GetComponent<Button>(); return b != null && b.enabled && b.interactable && Visible(t.gameObject); }
 
         void Tap(string name) {
             var dialog = UM_NativeDialog.Last;
             if (dialog != null && dialog.PositiveButton == name) {
-                dialog.PressPositive();
-                Steps(1);
+                Deliver(dialog.PressPositive);
                 return;
             }
             var button = All().LastOrDefault(t => t.name == name && IsButton(t));
             if (button == null) { tee.WriteLine("no visible button " + name); return; }
             // A visible button drawn over it (inside it) takes the tap instead.
             var target = Tree(button).Skip(1).LastOrDefault(IsButton) ?? button;
-            target.GetComponent<Button>().onClick.Invoke();
-            Steps(1);
+            Deliver(target.GetComponent<Button>().onClick.Invoke);
         }
 
         void Hold(string name, bool down) {
             var hold = All().Select(t => t.GetComponent<HoldButton>()).LastOrDefault(h => h != null && h.name == name && h.enabled && Visible(h.gameObject));
             if (hold == null) { tee.WriteLine("no visible button " + name); return; }
-            (down ? hold.onDown : hold.onUp).Invoke();
-            Steps(1);
+            Deliver((down ? hold.onDown : hold.onUp).Invoke);
         }
 
         // Drags the open shop's pages by one page: left brings the next page (the content moves to negative x).
         void Swipe(bool left) {
-            var shop = Scene1.Shops.FirstOrDefault(s => s && s.gameObject.activeInHierarchy);
+            var shop = Scene1.Shops.FirstOrDefault(s => s && s.PagesScrollRect.gameObject.activeInHierarchy);
             if (shop == null) { tee.WriteLine("no shop open to swipe"); return; }
+            Deliver(() => Drag(shop, left));
+        }
+
+        static void Drag(MarketMenu shop, bool left) {
             var scroll = shop.PagesScrollRect;
-            if (!scroll.enabled || !scroll.gameObject.activeInHierarchy) { Steps(1); return; }
+            if (!scroll.enabled || !scroll.gameObject.activeInHierarchy) return;
             int pages = Mathf.Max(2, shop.Pages.Count);
             float dir = left ? 1 : -1;
             var content = shop.ScrollContent;
@@ -150,7 +159,6 @@ namespace Host {
             content.localPosition = p;
             scroll.horizontalNormalizedPosition += dir / (pages - 1);
             scroll.OnEndDrag(new PointerEventData(EventSystem.current));
-            Steps(1);
         }
 
         static string F(float v) => v.ToString("0.00", CultureInfo.InvariantCulture);
@@ -164,11 +172,13 @@ namespace Host {
             var buttons = all.Where(t => IsButton(t) || (t.GetComponent<HoldButton>() != null && Visible(t.gameObject)))
                              .Select(t => t.GetComponent<HoldButton>() != null ? t.name + " (hold)" : t.name).ToList();
             tee.WriteLine("buttons: " + string.Join(", ", buttons));
-            foreach (var shop in Scene1.Shops.Where(s => s && s.gameObject.activeInHierarchy && s.PagerParent.gameObject.activeInHierarchy))
+            foreach (var shop in Scene1.Shops.Where(s => s && s.PagerParent.gameObject.activeInHierarchy))
                 tee.WriteLine("pages: " + string.Join(" ", shop.Pagers.Select((p, i) => (i + 1) + (p && p.On.activeSelf ? "*" : ""))));
             foreach (var t in all) {
                 var text = t.GetComponent<Text>();
                 if (text != null && text.enabled && Visible(t.gameObject)) tee.WriteLine(t.name + ": " + text.text);
+                var bar = t.GetComponent<Image>();   // a fill bar shows how full it is
+                if (bar != null && t.name.EndsWith("Bar") && bar.enabled && Visible(t.gameObject)) tee.WriteLine(t.name + ": " + Mathf.RoundToInt(bar.fillAmount * 100) + "%");
             }
             var statuses = all.Select(t => t.GetComponent<LevelStatus>()).Where(s => s != null && Visible(s.gameObject)).ToList();
             if (statuses.Count > 0)

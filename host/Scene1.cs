@@ -17,6 +17,7 @@ namespace Host {
         static MainLevelManager levels;
 
         public static void Build() {
+            Go("EventSystem").AddComponent<InputQueue>();
             Prefabs();
             BuildCamera();
             Managers();

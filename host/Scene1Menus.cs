@@ -34,7 +34,8 @@ namespace Host {
             var settingsGo = Menu(canvas, "SettingsMenu", "settings");
             var settings = settingsGo.AddComponent<SettingsMenu>();
 
-            var mm = main.AddComponent<MainMenuControl>();
+            // Controllers whose coroutines must outlive the panels they hide sit on objects of their own that stay active.
+            var mm = Go("MainMenuControl", canvas).AddComponent<MainMenuControl>();
             mm.txtGold = Txt("Gold", main);
             mm.txtScore = Txt("HighScore", main);
             Btn("Play", main, mm.OnClick_Play);
@@ -45,7 +46,7 @@ namespace Host {
             Btn("Leaderboard", main, mm.OnClick_Leaderboard);
             Btn("Settings", main, mm.OnClick_Settings);
 
-            var gm = game.AddComponent<GameMenuControl>();
+            var gm = Go("GameMenuControl", canvas).AddComponent<GameMenuControl>();
             gm.objTopFloor = Go("TopFloor", game);
             gm.txtFloor = Txt("Floor", gm.objTopFloor);
             gm.txtScore = Txt("Score", game);
@@ -69,9 +70,9 @@ namespace Host {
             Btn("Pause", game, gm.OnClick_Pause);
             Hold("LeftShot", game, gm.OnDown_LeftShot, gm.OnUp_LeftShot);
             Hold("RightShot", game, gm.OnDown_RightShot, gm.OnUp_RightShot);
-            var tutorial = Go("Tutorial", game).AddComponent<TutorialMenu>();
-            tutorial.objRight = Txt("TutorialArrow", tutorial.gameObject, "HOLD RightShot").gameObject;
-            tutorial.objLeft = Txt("TutorialArrow", tutorial.gameObject, "HOLD LeftShot").gameObject;
+            var tutorial = Go("TutorialControl", canvas).AddComponent<TutorialMenu>();
+            tutorial.objRight = Txt("TutorialArrow", game, "HOLD RightShot").gameObject;
+            tutorial.objLeft = Txt("TutorialArrow", game, "HOLD LeftShot").gameObject;
 
             var pm = pause.AddComponent<PauseMenuControl>();
             var em = end.AddComponent<GameEndMenu>();
@@ -89,8 +90,8 @@ namespace Host {
             Btn("MainMenu", end, em.OnClick_MainMenu);
             Btn("Leaderboard", end, em.OnClick_Leaderboard);
 
-            GunShop(gunShop);
-            OutfitShop(outfitShop);
+            GunShop(canvas, gunShop);
+            OutfitShop(canvas, outfitShop);
 
             var dl = deadList.AddComponent<DeadListMenu>();
             dl.txtName = Txt("GangName", deadList);
@@ -164,10 +165,9 @@ namespace Host {
 
         // The parts both shops share: gold, the page scroller with its content, the pager, Back and WatchVideo; the
         // pages (9 tiles each) are made by `tile`; the unlock button (price, not-enough-gold cover) sits in the bottom bar.
-        static void Shop(MarketMenu shop, string tileName, out GameObject unlock, out GameObject notEnough, out Text price, out GameObject bottom,
+        static void Shop(MarketMenu shop, GameObject go, string tileName, out GameObject unlock, out GameObject notEnough, out Text price, out GameObject bottom,
                          System.Action<GameObject, int> tile) {
             Shops.Add(shop);
-            var go = shop.gameObject;
             shop.txtGold = Txt("Gold", go);
             shop.PagesScrollRect = Go("PagesScroll", go).AddComponent<CustomScrollView>();
             shop.ScrollContent = shop.PagesParent = Go("Content", shop.PagesScrollRect.gameObject).transform;
@@ -190,9 +190,9 @@ namespace Host {
             Btn("WatchVideo", go, shop.OnClick_WatchVideo);
         }
 
-        static void GunShop(GameObject go) {
-            var shop = go.AddComponent<MarketGunMenu>();
-            Shop(shop, "Gun", out var unlock, out var notEnough, out var price, out var bottom, (t, i) => {
+        static void GunShop(GameObject canvas, GameObject go) {
+            var shop = Go("MarketGunControl", canvas).AddComponent<MarketGunMenu>();
+            Shop(shop, go, "Gun", out var unlock, out var notEnough, out var price, out var bottom, (t, i) => {
                 var item = t.AddComponent<MarketGunItem>();
                 t.AddComponent<Image>().sprite = Spr("Tile");
                 t.AddComponent<Button>().onClick.AddListener(item.OnClick);
@@ -229,9 +229,9 @@ namespace Host {
             shop.InfoMenu = info;
         }
 
-        static void OutfitShop(GameObject go) {
-            var shop = go.AddComponent<MarketOutfitMenu>();
-            Shop(shop, "Outfit", out var unlock, out var notEnough, out var price, out var bottom, (t, i) => {
+        static void OutfitShop(GameObject canvas, GameObject go) {
+            var shop = Go("MarketOutfitControl", canvas).AddComponent<MarketOutfitMenu>();
+            Shop(shop, go, "Outfit", out var unlock, out var notEnough, out var price, out var bottom, (t, i) => {
                 var item = t.AddComponent<MarketOutfitItem>();
                 t.AddComponent<Image>().sprite = Spr("Tile");
                 t.AddComponent<Button>().onClick.AddListener(item.OnClick);

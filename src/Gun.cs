@@ -50,13 +50,13 @@ public class Gun : MonoBehaviour
         // repeated shots do not stack.
         while(myTransform.localPosition.x > StartX - 0.1f)
         {
-            myTransform.Translate(-1 * Time.deltaTime * speed, 0, 0);
+            myTransform.localPosition += new Vector3(-1 * Time.deltaTime * speed, 0, 0);
             yield return null;
         }
 
         while (myTransform.localPosition.x < StartX)
         {
-            myTransform.Translate(Time.deltaTime * speed, 0, 0);
+            myTransform.localPosition += new Vector3(Time.deltaTime * speed, 0, 0);
             yield return null;
         }
         yield return null;

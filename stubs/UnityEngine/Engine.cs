@@ -383,7 +383,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Engine.Out.WriteLine(message);
+        public static void Log(object message) => Engine.Out.WriteLine(message ?? "Null");
         public static void LogWarning(object message) => Engine.Out.WriteLine("WARNING: " + message);
         public static void LogError(object message) => Engine.Out.WriteLine("ERROR: " + message);
     }
