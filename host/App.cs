@@ -40,7 +40,13 @@ namespace Host {
             Engine.RegisterScene(0, Scene0.Build);
             Engine.RegisterScene(1, () => { Scene1.Build(); scene1Loaded = true; });
             Engine.LoadScene(0);
-            for (int i = 0; i < 600 && !scene1Loaded; i++) Engine.Step(Frame);
+            // The loading screen: its bar is printed as it fills.
+            var bar = Object.FindObjectOfType<LoadingScene>().imgLoading;
+            int shown = 0;
+            for (int i = 0; i < 600 && !scene1Loaded; i++) {
+                Engine.Step(Frame);
+                if ((int)(bar.fillAmount * 10) > shown) tee.WriteLine("loading " + (shown = (int)(bar.fillAmount * 10)) * 10 + "%");
+            }
             if (!scene1Loaded) tee.WriteLine("ERROR: scene 1 did not load");
             Steps(60);   // a second more: every Start has run, the main menu shows
             StartOutput = tee.Take();

@@ -57,7 +57,7 @@ public class HitmanAccessMenu : MonoBehaviour
     public void EnableHitmanAccess()
     {
         CommonPlayerSettings.instance.SetPlayerArmorState(1);
-        PlayerCreator.ActivePlayerMain.myOutfit.Refresh();
+        PlayerCreator.ActivePlayerMain.myOutfit.SetOutfit(CommonPlayerSettings.instance.GetPlayerOutfitId());
 
         InGameAudioControl.instance.PlayAudio(InGameAudioControl.instance.HitmanBuyedSound, 1f);
         // Adds 2500 gold each time it runs, so a repeated restore pays again.

@@ -37,6 +37,7 @@ public class TutorialMenu : MonoBehaviour
 		{
 			yield return null;
 		}
+		objRight.SetActive(false);
 
 		float initialWalkTime = 1.25f;
 		// WaitForSeconds runs on scaled time, so these waits stretch with Time.timeScale.

@@ -11,6 +11,7 @@ namespace Tests
         public void Launch_ShowsSavedGoldAndHighScore_AndThePlayerWithTheSavedGunOutfitAndArmour()
         {
             var app = Start("PREF_GOLD=300", "PREF_HIGHSCORE=120", "SELECTED_GUN=2", "PREF_PLAYER_OUTFIT=3", "PLAYER_ARMOR=1");
+            Assert.Contains("loading 90%", app.StartOutput);
             string screen = app.Run("show");
 
             Assert.Contains("menus: main", screen);

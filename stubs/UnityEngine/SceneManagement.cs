@@ -16,9 +16,12 @@ namespace UnityEngine
         /// <summary>Called at the end of each frame; true when the scene is due to load now.</summary>
         internal bool Advance()
         {
-            double elapsed = Engine.s_unscaledTime - m_start;
-            progress = (float)Math.Min(0.9, 0.9 * elapsed / LoadSeconds);
-            if (elapsed < LoadSeconds) return false;
+            // The scene loads a frame after progress reached 0.9, so that 0.9 can be seen.
+            if (progress < 0.9f)
+            {
+                progress = (float)Math.Min(0.9, 0.9 * (Engine.s_unscaledTime - m_start) / LoadSeconds);
+                return false;
+            }
             progress = 1f;
             isDone = true;
             Engine.s_loading = null;
