@@ -84,8 +84,8 @@ namespace Host {
 
             em.txtLevel = Txt("Level", end);
             em.txtEndScore = Txt("EndScore", Go("EndScorePanel", end));
-            em.txtNextLevel = Txt("NextLevel", end);
             em.btnContunie = Btn("Continue", end, em.OnClick_Contunie).gameObject;
+            em.txtNextLevel = Txt("NextLevel", em.btnContunie);
             em.btnRestart = Btn("Restart", end, em.OnClick_Restart).gameObject;
             Btn("MainMenu", end, em.OnClick_MainMenu);
             Btn("Leaderboard", end, em.OnClick_Leaderboard);
@@ -95,7 +95,6 @@ namespace Host {
 
             var dl = deadList.AddComponent<DeadListMenu>();
             dl.txtName = Txt("GangName", deadList);
-            dl.txtReward = Txt("Reward", deadList);
             dl.GangsParent = Go("Gangs", deadList).transform;
             for (int g = 0; g < 2; g++) {
                 var gang = Go("Gang" + (g + 1), dl.GangsParent.gameObject).AddComponent<GangList>();
@@ -111,6 +110,7 @@ namespace Host {
             }
             dl.btnBack = Btn("Back", deadList, dl.OnClick_Back).gameObject;
             dl.btnGetReward = Btn("GetReward", deadList, dl.OnClick_GetReward).gameObject;
+            dl.txtReward = Txt("Reward", dl.btnGetReward);
 
             var hm = hitman.AddComponent<HitmanAccessMenu>();
             var buy = Btn("Buy", hitman, hm.OnClick_Buy).gameObject;
