@@ -12,7 +12,6 @@ namespace UnityEngine
         public GameObject gameObject => m_go;
         public Transform transform => m_go.m_transform;
         public string tag { get => m_go.tag; set => m_go.tag = value; }
-        public bool CompareTag(string tag) => m_go.CompareTag(tag);
 
         public T GetComponent<T>() => m_go.GetComponent<T>();
         public Component GetComponent(Type type) => m_go.GetComponent(type);
@@ -101,9 +100,7 @@ namespace UnityEngine
         /// <summary>Calls the method of that name after time seconds of game time.</summary>
         public void Invoke(string methodName, float time) => Engine.s_invokes.Add(new Engine.Invocation(this, methodName, Engine.s_time + time, Engine.s_frame));
         public void CancelInvoke() => Engine.s_invokes.RemoveAll(i => i.Owner == this);
-        public void CancelInvoke(string methodName) => Engine.s_invokes.RemoveAll(i => i.Owner == this && i.Method == methodName);
 
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }

@@ -24,7 +24,7 @@ namespace UnityEngine
         static List<(Object obj, double due)> s_destroys = new List<(Object, double)>();
         internal static AsyncOperation s_loading;
         internal static double s_time, s_unscaledTime, s_fixedTime;
-        internal static float s_deltaTime, s_unscaledDeltaTime, s_timeScale = 1f, s_fixedDeltaTime = 0.02f;
+        internal static float s_deltaTime, s_timeScale = 1f, s_fixedDeltaTime = 0.02f;
         internal static int s_frame;
         internal static bool s_inFixedStep;
 
@@ -56,7 +56,6 @@ namespace UnityEngine
         public static void Step(float dt)
         {
             s_frame++;
-            s_unscaledDeltaTime = dt;
             s_deltaTime = dt * s_timeScale;
             s_time += s_deltaTime;
             s_unscaledTime += dt;
@@ -98,7 +97,7 @@ namespace UnityEngine
             s_scenes.Clear(); s_roots.Clear(); s_prefabRoot = null;
             s_behaviours.Clear(); s_pendingStart.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroys.Clear();
             s_loading = null; s_building = s_wakePending = s_inFixedStep = false;
-            s_time = s_unscaledTime = s_fixedTime = 0; s_deltaTime = s_unscaledDeltaTime = 0; s_frame = 0;
+            s_time = s_unscaledTime = s_fixedTime = 0; s_deltaTime = 0; s_frame = 0;
             s_timeScale = 1f; s_fixedDeltaTime = 0.02f;
             Physics2D.Reset();
             Screen.sleepTimeout = SleepTimeout.SystemSetting;
@@ -373,10 +372,7 @@ namespace UnityEngine
     {
         /// <summary>Scaled seconds of the frame; fixedDeltaTime inside FixedUpdate.</summary>
         public static float deltaTime => Engine.s_inFixedStep ? Engine.s_fixedDeltaTime : Engine.s_deltaTime;
-        public static float unscaledDeltaTime => Engine.s_unscaledDeltaTime;
         public static float time => (float)Engine.s_time;
-        public static float unscaledTime => (float)Engine.s_unscaledTime;
-        public static int frameCount => Engine.s_frame;
         public static float timeScale { get => Engine.s_timeScale; set => Engine.s_timeScale = Math.Max(0f, value); }
         public static float fixedDeltaTime { get => Engine.s_fixedDeltaTime; set => Engine.s_fixedDeltaTime = Math.Max(0.0001f, value); }
     }
@@ -384,7 +380,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Out.WriteLine(message ?? "Null");
-        public static void LogWarning(object message) => Engine.Out.WriteLine("WARNING: " + message);
         public static void LogError(object message) => Engine.Out.WriteLine("ERROR: " + message);
     }
 }

@@ -42,7 +42,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public Transform transform => m_transform;
         public string tag { get => m_tag; set => m_tag = value; }
-        public bool CompareTag(string tag) => m_tag == tag;
         public bool activeSelf => m_activeSelf;
 
         public bool activeInHierarchy

@@ -34,7 +34,6 @@ namespace UnityEngine
 
         /// <summary>Takes effect at the end of the frame, or after t seconds of game time.</summary>
         public static void Destroy(Object obj, float t = 0f) => Engine.ScheduleDestroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
         public static Object Instantiate(Object original) => Engine.Clone(original, null, true, false, default, default);
         public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, parent, false, false, default, default);

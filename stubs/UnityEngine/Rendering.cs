@@ -40,37 +40,24 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        [NonSerialized] int m_plays;
-        [NonSerialized] bool m_playing;
-
-        public void Play() { m_plays++; m_playing = true; }
-        public void Stop() => m_playing = false;
-        public bool isPlaying => m_playing;
-        /// <summary>How many times Play was called (stand-in read-back).</summary>
-        public int playCount => m_plays;
+        public void Play() { }
     }
 
-    /// <summary>No state machine: parameters are kept; triggers are counted until reset.</summary>
+    /// <summary>No state machine: parameters are kept; triggers are counted.</summary>
     public sealed class Animator : Behaviour
     {
         Dictionary<string, bool> m_bools = new Dictionary<string, bool>();
         [NonSerialized] Dictionary<string, int> m_triggers = new Dictionary<string, int>();
 
         public void SetBool(string name, bool value) => m_bools[name] = value;
-        public bool GetBool(string name) => m_bools.TryGetValue(name, out var v) && v;
         public void SetTrigger(string name) => m_triggers[name] = GetTrigger(name) + 1;
-        public void ResetTrigger(string name) => m_triggers.Remove(name);
-        /// <summary>How many times the trigger was set since the last reset (stand-in read-back).</summary>
+        /// <summary>How many times the trigger was set (stand-in read-back).</summary>
         public int GetTrigger(string name) => m_triggers.TryGetValue(name, out var n) ? n : 0;
     }
 
     public sealed class Animation : Behaviour
     {
-        [NonSerialized] string m_last;
-
-        public bool Play(string animation) { m_last = animation; return true; }
-        /// <summary>The clip last played (stand-in read-back).</summary>
-        public string lastPlayed => m_last;
+        public bool Play(string animation) => true;
     }
 
     public sealed class Screen

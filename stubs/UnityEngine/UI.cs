@@ -16,7 +16,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => m_calls.Add(call);
         public void RemoveListener(UnityAction call) => m_calls.Remove(call);
-        public void RemoveAllListeners() => m_calls.Clear();
         public void Invoke() { foreach (var call in m_calls.ToArray()) call(); }
     }
 }

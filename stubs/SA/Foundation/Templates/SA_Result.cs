@@ -17,6 +17,5 @@ namespace SA.Foundation.Templates {
 
 		public SA_Error Error { get; }
 		public bool IsSucceeded => Error == null;
-		public bool IsFailed => Error != null;
 	}
 }
