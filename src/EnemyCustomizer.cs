@@ -11,7 +11,7 @@ public class EnemyCustomizer : MonoBehaviour
         Body.color = MainLevelManager.instance.ActiveActScript.ColorBodyPalette[UnityEngine.Random.Range(0, MainLevelManager.instance.ActiveActScript.ColorBodyPalette.Count)];
         Head.color = MainLevelManager.instance.ActiveActScript.ColorHeadPalette[UnityEngine.Random.Range(0, MainLevelManager.instance.ActiveActScript.ColorHeadPalette.Count)];
 
-        var scale = (Vector2)Body.transform.localScale;
+        var scale = Body.transform.localScale;
         // Width varies by up to ±20 %; e.g. scale 1 gives 0.8 to 1.2.
         var delta = scale.x * 0.2f;
         scale.x += UnityEngine.Random.Range(-delta, delta);

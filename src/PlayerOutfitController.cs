@@ -48,6 +48,7 @@ public class PlayerOutfitController : MonoBehaviour
         if (CommonPlayerSettings.instance.GetPlayerArmorState() == true)
         {
             isArmorOn = true;
+            armorCount = 2;
             objHelmet.SetActive(true);
             // Armour pieces copy the head and body world positions but keep their own z depth.
             Vector3 pos = myOutfit.GetHeadSpriteRenderer().transform.position;

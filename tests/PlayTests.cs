@@ -1,5 +1,6 @@
 using System.Linq;
 using Host;
+using SA.CrossPlatform.InApp;
 using UnityEngine;
 using Xunit;
 using static Tests.TestGame;
@@ -154,6 +155,20 @@ namespace Tests
             Assert.Contains("menus: end", screen);
             Assert.Equal("20", Value(screen, "EndScore"));
             Assert.Equal("Restart, MainMenu, Leaderboard", Value(screen, "buttons"));
+        }
+
+        // Armour bought again during a game, after both pieces broke, takes two hits again before the third kills.
+        [Fact]
+        public void DeathAndArmour_ArmourOnAgainInAGame_BreaksAgain()
+        {
+            var app = Start(Played, "PLAYER_ARMOR=1");
+            app.Do("tap OK", "tap Play");
+            WaitFor(app, s => s.Contains("Score: 20"));
+            Assert.DoesNotContain("armour", Lines(app.Do("wait 0.3", "show"), "player ").Single());
+
+            new MyTransactionObserver().OnTransactionUpdated(new UM_Transaction("com.rennelio.hitmanaccess", UM_TransactionState.PURCHASED));
+            Assert.Contains("armour", Lines(app.Do("wait 0.1", "show"), "player ").Single());
+            WaitFor(app, s => s.Contains(" dead"));   // a touch and a gunman's two bullets
         }
 
         [Fact]

@@ -1,6 +1,6 @@
 // Stand-in for the Google ads plug-in (GoogleMobileAds.Api): InterstitialAd, AdRequest and the event args.
 // A unit id that isn't empty loads (OnAdLoaded), an empty one fails (OnAdFailedToLoad); a loaded
-// interstitial shows once.
+// interstitial shows once, a destroyed one never.
 using System;
 using UnityEngine;
 
@@ -44,6 +44,13 @@ namespace GoogleMobileAds.Api {
 			}
 			m_loaded = false;
 			Engine.Out.WriteLine("[ads] interstitial shown");
+		}
+
+		// Releases the ad: it no longer shows and its events no longer fire.
+		public void Destroy() {
+			m_loaded = false;
+			OnAdLoaded = null;
+			OnAdFailedToLoad = null;
 		}
 	}
 }

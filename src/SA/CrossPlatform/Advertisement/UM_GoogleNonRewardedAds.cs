@@ -13,11 +13,15 @@ namespace SA.CrossPlatform.Advertisement {
 
 
 		/// <summary>
-		/// Each call builds a new InterstitialAd and replaces the stored callback. A newer Load
-		/// takes over the callback of an earlier pending one.
+		/// Each call destroys the previous InterstitialAd, builds a new one and replaces the stored
+		/// callback. A newer Load takes over the callback of an earlier pending one.
 		/// </summary>
 		public void Load(string id, Action<SA_Result> callback) {
 			m_loadCallback = callback;
+
+			if (m_interstitial != null) {
+				m_interstitial.Destroy();
+			}
 
 			m_interstitial = new InterstitialAd(id);
 			m_interstitial.OnAdLoaded += HandleAdLoaded;
