@@ -21,7 +21,6 @@ public class CommonVariables : MonoBehaviour {
     public static void Reset()
     {
         float Level = MainLevelManager.instance.GetLastLevel();
-        float Act = MainLevelManager.instance.GetLastAct();
 
         // Level 0 gives 1.5. The bonus caps at 0.66 from level 66, giving 2.16.
         EnemyMeleeMovementSpeed = 1.5f + Mathf.Clamp(Level*0.01f,0,0.66f);
@@ -31,7 +30,6 @@ public class CommonVariables : MonoBehaviour {
     public static void SetBossComing()
     {
         float Level = MainLevelManager.instance.GetLastLevel();
-        float Act = MainLevelManager.instance.GetLastAct();
 
         EnemyMeleeMovementSpeed = 1.5f + Mathf.Clamp(Level * 0.01f, 0, 0.66f);
         // Boost of 25% capped at 2.75. Level 66 gives 2.16 × 1.25 = 2.7; FireDelayAfterStop is

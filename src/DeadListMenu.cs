@@ -33,7 +33,6 @@ public class DeadListMenu : MonoBehaviour {
 	}
 	public void ListFinished() {
 		MenuTransition.instance.Activate (MenuTransition.instance.Menu_Deadlist);
-		int lastAct = MainLevelManager.instance.GetLastAct ();
 		txtReward.text = MainLevelManager.instance.Acts [MainLevelManager.LastActNumb].Reward.ToString ();
 		for (int i = 0; i < ActiveGangList.Bosses.Count; i++) {
 			ActiveGangList.Refresh (i, true);

@@ -22,7 +22,7 @@ public class EnemyMelee : BaseEnemy
     private void CreateMelee()
     {
         int index = Random.Range(0, CommonMeleeItems.instance.prfMeleeItems.Count);
-        CreatedWeapon = Instantiate(CommonMeleeItems.instance.prfMeleeItems[index], WeaponsParent) as GameObject;
+        CreatedWeapon = Instantiate(CommonMeleeItems.instance.prfMeleeItems[index], WeaponsParent);
         // z of -0.5 draws the weapon in front of the body sprite.
         CreatedWeapon.transform.localPosition = new Vector3(0.0f, 0.0f, -0.5f);
     }

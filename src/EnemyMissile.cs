@@ -34,7 +34,7 @@ public class EnemyMissile : BaseEnemy
             Destroy(myGun.gameObject);
         }
         GunId = gunId;
-        GameObject gun = Instantiate(CommonGun.instance.EnemyGuns[GunId].prfGun, WeaponParents) as GameObject;
+        GameObject gun = Instantiate(CommonGun.instance.EnemyGuns[GunId].prfGun, WeaponParents);
         myGun = gun.GetComponent<Gun>();
         myGun.transform.localPosition = Vector3.zero;
     }

@@ -138,13 +138,12 @@ public class GameMenuControl : MonoBehaviour {
 		txtFloor.text = string.Empty;
 	}
 	public void CreateStageStatuses(int count) {
-		int maxPresentPage = count;
 		float insPosX = 0;
 		float boxSize = 75;
-		if (maxPresentPage % 2 == 0) {
-			insPosX = (maxPresentPage / 2 * boxSize) * -1 + boxSize / 2;
+		if (count % 2 == 0) {
+			insPosX = (count / 2 * boxSize) * -1 + boxSize / 2;
 		} else {
-			insPosX = ((maxPresentPage - 1) / 2 * boxSize) * -1;
+			insPosX = ((count - 1) / 2 * boxSize) * -1;
 		}
 		GameObject obj;
 		LevelStatus status;

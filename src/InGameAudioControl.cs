@@ -67,8 +67,6 @@ public class InGameAudioControl : MonoBehaviour
 
     float GetVolume(AudioClip clip)
     {
-        float volume = 0.5f;
-
         if(clip == WalkAnim[0] || clip == WalkAnim[1] || clip == WalkAnim[2] || clip == WalkAnim[3])
         {
             return 0.1f;

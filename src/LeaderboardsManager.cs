@@ -61,8 +61,7 @@ public class LeaderboardsManager : MonoBehaviour {
 	{
 		if (isSignedIn()) {
 			UM_iLeaderboardsClient lbClient = UM_GameService.LeaderboardsClient;
-			string leaderboardId = string.Empty;
-			leaderboardId = "YOUR_LEADERBOARD_ID";
+			string leaderboardId = "YOUR_LEADERBOARD_ID";
 			int score = PointController.instance.GetHighScore ();
 			int timespanFilter = 0;
 			lbClient.SubmitScore (leaderboardId, score, timespanFilter, result => {

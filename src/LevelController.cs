@@ -218,14 +218,13 @@ public class LevelController : MonoBehaviour
     }
 
     public Boss GetBossOfLevel(){
-        Boss bossToReturn = null;
         for (int i = 0; i < Stages.Count; i++)
         {
             if(Stages[i].mySpawnManager.isBossCreateStage()){
                 return Stages[i].mySpawnManager.Spawns[0].prfEnemy.GetComponent<Boss>();
             }
         }
-        return bossToReturn;
+        return null;
     }
 
     public void OnAnEnemyHit(bool isHeadshot){

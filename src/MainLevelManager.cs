@@ -45,7 +45,6 @@ public class MainLevelManager : MonoBehaviour
             ActiveLevelScript.Reset();
         }
         DeactivateAllLevels();
-        int lastLevel = GetLastLevel();
         
         isLevelFinishing = false;
     }
@@ -178,13 +177,10 @@ public class MainLevelManager : MonoBehaviour
     
 
     public int GetLastAct(){
-        int lastLevel = GetLastLevel();
-        int lastAct = (int)(lastLevel / 6f);
-        return lastAct;
+        return (int)(GetLastLevel() / 6f);
     }
 
     public int GetLastLevel(){
-        int lastLevel = PlayerPrefs.GetInt(LAST_LEVEL, 0);
-        return lastLevel;
+        return PlayerPrefs.GetInt(LAST_LEVEL, 0);
     }
 }

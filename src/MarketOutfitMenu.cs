@@ -46,13 +46,13 @@ public class MarketOutfitMenu : MarketMenu
 			if(i < Outfits.Count)
 			{
 				// Nine per page: outfit 20 gives 20 / 9 = 2.22, truncated to page 2.
-				int pageId = (int)((float)i / 9f);
+				int pageId = (int)(i / 9f);
 				Outfits[i].Initialize(CommonPlayerOutfits.instance.Outfits[i], pageId);
 			}
 		}
 		
 		int activeItemId = CommonPlayerSettings.instance.GetPlayerOutfitId();
-		int selectedPage =  (int)((float)activeItemId / 9f);
+		int selectedPage =  (int)(activeItemId / 9f);
 		SelectPageDirect(selectedPage);
 	}
 

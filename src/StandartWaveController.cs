@@ -22,7 +22,7 @@ public class StandartWaveController : BaseSpawnController
     public override float GetStageStatus()
     {
         // Fraction of waves done. With no waves this is 0/0, which gives NaN.
-        return (float)ActiveEnemySpawnNumb / (float)Spawns.Count;
+        return (float)ActiveEnemySpawnNumb / Spawns.Count;
     }
 
     public override void StartSpawner(){
@@ -53,8 +53,7 @@ public class StandartWaveController : BaseSpawnController
             // its feet sit on the spawn height.
             Vector2 instPos = myStageController.InstantiatePosition.position + new Vector3(0, Mathf.Abs(activeWave.prfEnemy.GetComponent<BaseEnemy>().LowestPoint.localPosition.y), 0f);
             instPos.x = signX * instPos.x;
-            GameObject obj = null;
-                obj = EnemyCreator.instance.CreateEnemy(activeWave.prfEnemy, instPos);
+            GameObject obj = EnemyCreator.instance.CreateEnemy(activeWave.prfEnemy, instPos);
             
             CreatedEnemies.Add(obj.GetComponent<BaseEnemy>());
             
