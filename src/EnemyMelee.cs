@@ -53,13 +53,13 @@ public class EnemyMelee : BaseEnemy
         rb = CreatedWeapon.AddComponent<Rigidbody2D>();
         rb.isKinematic = false;
         rb.mass = 0.1f;
-        float force1 = Random.Range(35.0f, 50.0f);
-        float force2 = Random.Range(30.0f, 40.0f);
-        float force3 = Random.Range(300.0f, 400.0f);
+        float upForce = Random.Range(35.0f, 50.0f);
+        float backForce = Random.Range(30.0f, 40.0f);
+        float spinTorque = Random.Range(300.0f, 400.0f);
         // The weapon is thrown opposite to the direction the enemy faced.
-        rb.AddForce(new Vector2(Mathf.Sign(myTransform.localScale.x) * -force2, 0));
-        rb.AddForce(new Vector2(0, force1));
-        rb.AddTorque(Mathf.Sign(myTransform.localScale.x) * force3);
+        rb.AddForce(new Vector2(Mathf.Sign(myTransform.localScale.x) * -backForce, 0));
+        rb.AddForce(new Vector2(0, upForce));
+        rb.AddTorque(Mathf.Sign(myTransform.localScale.x) * spinTorque);
 
         EffectCreator.instance.CreateDie_1(myTransform.position + new Vector3(0, 0.85f, 0));
     }

@@ -244,7 +244,7 @@ public class LevelController : MonoBehaviour
         
         if(ActiveStageNumb < Stages.Count -1){
             LevelState = eLevelState.CHANGING_STAGE;
-            StageController prevStageLocallyStageControl = ActiveStageScript;
+            StageController prevStageScript = ActiveStageScript;
             ActiveStageScript.Reset();
 
             ActiveStageNumb++;
@@ -262,7 +262,7 @@ public class LevelController : MonoBehaviour
                 // is cleared.
                 CreateStage();
             }
-            StartCoroutine(IChangeStage(prevStageLocallyStageControl));
+            StartCoroutine(IChangeStage(prevStageScript));
         }
         Debug.Log("Stage finished");
     }
@@ -274,7 +274,7 @@ public class LevelController : MonoBehaviour
     public void OnStagePostponed(BaseEnemy enemyToTransfer){ // Go to the next Stage
         if(GameStateManager.GAME_STATE != GameStateManager.GameState.GAME){return;}
             LevelState = eLevelState.CHANGING_STAGE;
-            StageController prevStageLocallyStageControl = ActiveStageScript;
+            StageController prevStageScript = ActiveStageScript;
             ActiveStageScript.Reset();
             ActiveStageNumb++;
             ActiveStageScript = Stages[ActiveStageNumb];
@@ -282,7 +282,7 @@ public class LevelController : MonoBehaviour
             PointController.instance.ResetForNewStage();
             CreateStageWithBoss();
             // The carried enemy is handed to the next stage once the walk ends.
-            StartCoroutine(IChangeStage(prevStageLocallyStageControl, enemyToTransfer));
+            StartCoroutine(IChangeStage(prevStageScript, enemyToTransfer));
         Debug.Log("Stage postponed");
     }
 

@@ -247,7 +247,7 @@ public class MarketGunMenu : MarketMenu
             gunPage.GunItems[i].SetSelected(false);
         }
 
-        int selectedBowIdInPage = -1;
+        int selectedItemIdInPage = -1;
         float waitVal = 0.5f;
 
         // Nine steps, each landing on a locked gun other than the last one. Waits are 0.5 s for
@@ -255,8 +255,8 @@ public class MarketGunMenu : MarketMenu
         // up.
         for (int i = 0; i < 9; i++)
         {
-            selectedBowIdInPage = GetValidRandomBowFromGroup(selectedBowIdInPage);
-            GunPages[SelectedPage].GunItems[selectedBowIdInPage].SetSelected(true);
+            selectedItemIdInPage = GetValidRandomItemFromGroup(selectedItemIdInPage);
+            GunPages[SelectedPage].GunItems[selectedItemIdInPage].SetSelected(true);
             InGameAudioControl.instance.PlayAudio(InGameAudioControl.instance.NormalButtonClick, 1f);
 
             if(i == 8)
@@ -266,7 +266,7 @@ public class MarketGunMenu : MarketMenu
             else
             {
                 yield return new WaitForSeconds(waitVal);
-                GunPages[SelectedPage].GunItems[selectedBowIdInPage].SetSelected(false);
+                GunPages[SelectedPage].GunItems[selectedItemIdInPage].SetSelected(false);
             }
 
             if(i == 3)
@@ -284,9 +284,9 @@ public class MarketGunMenu : MarketMenu
         // Cleared before OnClick_Item, which ignores taps while a roll runs.
         isRandomUnlocking = false;
 
-        GunPages[SelectedPage].GunItems[selectedBowIdInPage].myGunItem.Unlock();
+        GunPages[SelectedPage].GunItems[selectedItemIdInPage].myGunItem.Unlock();
 
-        OnClick_Item(GunPages[SelectedPage].GunItems[selectedBowIdInPage], SelectedPage,false);
+        OnClick_Item(GunPages[SelectedPage].GunItems[selectedItemIdInPage], SelectedPage,false);
 
         objBottom.SetActive(true);
         PagesScrollRect.enabled = true;
@@ -313,7 +313,7 @@ public class MarketGunMenu : MarketMenu
         return 0;
     }
 
-    public int GetValidRandomBowFromGroup(int lastOne)
+    public int GetValidRandomItemFromGroup(int lastOne)
     {
         int val = 0;
 

@@ -35,9 +35,9 @@ public class MarketOutfitMenu : MarketMenu
 		// as Pages, in the same order.
 		for(int i=0; i<Pages.Count; i++)
 		{
-			MarketOutfitItem[] temp = Pages[i].GetComponentsInChildren<MarketOutfitItem>();
-			Outfits.AddRange(temp);
-			OutfitPages[i].OutfitItems.AddRange(temp);
+			MarketOutfitItem[] items = Pages[i].GetComponentsInChildren<MarketOutfitItem>();
+			Outfits.AddRange(items);
+			OutfitPages[i].OutfitItems.AddRange(items);
 		}
 		
 		for(int i=0; i<CommonPlayerOutfits.instance.Outfits.Count; i++)
@@ -182,24 +182,24 @@ public class MarketOutfitMenu : MarketMenu
 		// Scrolling stays off during the roll, so SelectedPage, read at every step, cannot change
 		// under it.
 		PagesScrollRect.enabled = false;
-		MarketOutfitPage gunPage = OutfitPages[SelectedPage];
-		for(int i=0; i<gunPage.OutfitItems.Count; i++)
+		MarketOutfitPage outfitPage = OutfitPages[SelectedPage];
+		for(int i=0; i<outfitPage.OutfitItems.Count; i++)
 		{
-			gunPage.OutfitItems[i].SetSelected(false);
+			outfitPage.OutfitItems[i].SetSelected(false);
 		}
-		int selectedBowIdInPage = -1;
+		int selectedItemIdInPage = -1;
 		float waitVal = 0.5f;
 		for(int i=0; i < 9; i++)
 		{
-			selectedBowIdInPage = GetValidRandomBowFromGroup(selectedBowIdInPage);
-			OutfitPages[SelectedPage].OutfitItems[selectedBowIdInPage].SetSelected(true);
+			selectedItemIdInPage = GetValidRandomItemFromGroup(selectedItemIdInPage);
+			OutfitPages[SelectedPage].OutfitItems[selectedItemIdInPage].SetSelected(true);
 			InGameAudioControl.instance.PlayAudio(InGameAudioControl.instance.NormalButtonClick, 1f);
 			if(i == 8)
 			{
 				break;
 			}
 			yield return new WaitForSeconds(waitVal);
-			OutfitPages[SelectedPage].OutfitItems[selectedBowIdInPage].SetSelected(false);
+			OutfitPages[SelectedPage].OutfitItems[selectedItemIdInPage].SetSelected(false);
 			if(i == 3)
 			{
 				waitVal = 0.4f;
@@ -214,8 +214,8 @@ public class MarketOutfitMenu : MarketMenu
 		// not equip the new outfit.
 		isRandomUnlocking = false;
 
-		OutfitPages[SelectedPage].OutfitItems[selectedBowIdInPage].myOutfitItem.Unlock();
-		OnClick_Item(OutfitPages[SelectedPage].OutfitItems[selectedBowIdInPage]);
+		OutfitPages[SelectedPage].OutfitItems[selectedItemIdInPage].myOutfitItem.Unlock();
+		OnClick_Item(OutfitPages[SelectedPage].OutfitItems[selectedItemIdInPage]);
 
 		objBottom.SetActive(true);
 		PagesScrollRect.enabled = true;
@@ -248,22 +248,22 @@ public class MarketOutfitMenu : MarketMenu
 	/// Retries until Random.Range(0, 9), whose upper bound is exclusive, gives a locked item index
 	/// other than lastOne. The page needs at least nine items.
 	/// </summary>
-	public int GetValidRandomBowFromGroup(int lastOne)
+	public int GetValidRandomItemFromGroup(int lastOne)
 	{
-		int rndBowId = 0;
+		int rndItemId = 0;
 		while(true)
 		{
-			rndBowId = Random.Range(0, 9);
+			rndItemId = Random.Range(0, 9);
 			if(
-				(!OutfitPages[SelectedPage].OutfitItems[rndBowId].myOutfitItem.isUnlocked()) &&
-				(rndBowId != lastOne)
+				(!OutfitPages[SelectedPage].OutfitItems[rndItemId].myOutfitItem.isUnlocked()) &&
+				(rndItemId != lastOne)
 				)
 			{
 				break;
 			}
 		}
 
-		return rndBowId;
+		return rndItemId;
 	}
 
 	/// <summary>

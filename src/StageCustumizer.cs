@@ -53,17 +53,17 @@ public class StageCustumizer : MonoBehaviour
         }
         else if (SetCombinationId == 3)
         {
-            int TemporaryId = Random.Range(0, mySet.prfMidItems.Count);
-            prefabObj = mySet.prfMidItems[TemporaryId];
+            int MidItemId = Random.Range(0, mySet.prfMidItems.Count);
+            prefabObj = mySet.prfMidItems[MidItemId];
             InstatiateObjectHorizontalRandom(prefabObj, Vertical[1]);
             // Both indices are compared even though they index different lists; the loop only
             // exits early when prfBottom has one entry.
-            int TemporaryId2 = Random.Range(0, mySet.prfBottom.Count);
-            while(TemporaryId2 == TemporaryId && mySet.prfBottom.Count > 1)
+            int BottomItemId = Random.Range(0, mySet.prfBottom.Count);
+            while(BottomItemId == MidItemId && mySet.prfBottom.Count > 1)
             {
-                TemporaryId2 = Random.Range(0, mySet.prfBottom.Count);
+                BottomItemId = Random.Range(0, mySet.prfBottom.Count);
             }
-            prefabObj = mySet.prfBottom[TemporaryId2];
+            prefabObj = mySet.prfBottom[BottomItemId];
             InstatiateObjectHorizontalRandom(prefabObj, Vertical[0]);
         }
         else if(SetCombinationId == 4)
