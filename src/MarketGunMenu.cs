@@ -251,8 +251,8 @@ public class MarketGunMenu : MarketMenu
         float waitVal = 0.5f;
 
         // Nine steps, each landing on a locked gun other than the last one. Waits are 0.5 s for
-        // steps 0 to 4, 0.4 s for 5 to 7, and the last step does not wait, so the highlight speeds
-        // up.
+        // steps 0 to 3, 0.4 s for 4 to 6 and 0.25 s for step 7; the last step does not wait, so the
+        // highlight speeds up.
         for (int i = 0; i < 9; i++)
         {
             selectedItemIdInPage = GetValidRandomItemFromGroup(selectedItemIdInPage);
