@@ -1,4 +1,4 @@
-// Jobs 9-16 and 18 of shared/JOBS.md, each played through the host's scene as a player does.
+// The menus, shops and services, each played through the host's scene as a player does.
 using System.IO;
 using System.Linq;
 using Host;

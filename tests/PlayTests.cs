@@ -7,7 +7,7 @@ using static Tests.TestGame;
 
 namespace Tests
 {
-    /// <summary>The playing jobs (2 to 8 and 17 of shared/JOBS.md), played through the host's scene.</summary>
+    /// <summary>Playing a game: fights, stages, bosses, death and armour, played through the host's scene.</summary>
     public class PlayTests
     {
         const string Played = "PREF_IS_FIRST_PLAY=0";
